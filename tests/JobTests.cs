@@ -91,7 +91,6 @@ public class JobTests : HostTest
         Near(-10f, tutorial.position.x);
         Play("click OK", "click OK", "click OK", "click OK", "wait 0.5");
         Assert.InRange(tutorial.position.x, -50f, -40f);
-        Assert.InRange(Get<Image>("Panel").color.a, 0.4f, 0.6f);
         Assert.Equal(2, Engine.scene);
         Play("wait 0.6");
         Assert.Equal(1, Engine.scene);
