@@ -42,8 +42,9 @@ public class RuleTests : HostTest
         Assert.Equal(-10f, body.velocity.y);
         Play("tap right");
         Assert.Equal(10f, body.velocity.y);
+        body.velocity = Vector3.one;
         Engine.Frame(() => Input.Tap(new Vector3(Screen.width / 2f, 0, 0)));
-        Assert.Equal(10f, body.velocity.y);
+        Assert.Equal(Vector3.one, body.velocity);
     }
 
     [Fact]
@@ -61,7 +62,7 @@ public class RuleTests : HostTest
     public void EdgesEndTheRunOnlyWhileItScrolls()
     {
         Begin(1);
-        Play("enter Player Edge1");
+        Play("enter Player Edge1", "enter Player Edge2");
         Assert.Equal(0, PlayerPrefs.GetInt("gameOver"));
         Play("hit Player BlockBelow", "enter Player Edge2");
         Assert.Equal(1, PlayerPrefs.GetInt("gameOver"));
