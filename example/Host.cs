@@ -36,9 +36,10 @@ public static class Host
         GameObject b = null;
         if (words.Length == 3 && (command == "hit" || command == "enter"))
         {
+            // One line for an unknown name, then the run goes on.
             a = Find(words[1]);
-            b = Find(words[2]);
-            if (a == null || b == null)
+            b = a == null ? null : Find(words[2]);
+            if (b == null)
             {
                 return;
             }
