@@ -43,7 +43,7 @@ public class menuHandler : MonoBehaviour {
                 lineRenderer.SetPosition(i, transform.GetChild(i).position);
                 // Each item sits 3 units apart, so changing MenuColor by 3 moves the row by
                 // exactly one item.
-                transform.GetChild(i).transform.position = new Vector3(i * 3 - 5.5f + offsetX + (int)PlayerPrefs.GetInt("MenuColor"), Mathf.Cos(i + Time.time) - 2f, 0.5f);
+                transform.GetChild(i).transform.position = new Vector3(i * 3 - 5.5f + offsetX + PlayerPrefs.GetInt("MenuColor"), Mathf.Cos(i + Time.time) - 2f, 0.5f);
             }
             for(int i = 0; i < stats.transform.childCount; i++)
             {

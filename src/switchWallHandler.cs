@@ -30,7 +30,7 @@ public class switchWallHandler : MonoBehaviour {
 
     public void createSwitch()
     {
-        GameObject clone = Instantiate(gameObject) as GameObject;
+        GameObject clone = Instantiate(gameObject);
         clone.transform.position = new Vector3(10f, 0f, 4.5f);
     }
 }
