@@ -12,10 +12,10 @@ public class blockHandler : MonoBehaviour
     public bool createTrigger;
     public bool enableCreating;
     public bool enableLinking = false;
-    private float maxHightAbove = 9f;
-    private float minHightAbove = 6f;
-    private float maxHightBelow= -6f;
-    private float minHightBelow = -9f;
+    private float maxHeightAbove = 9f;
+    private float minHeightAbove = 6f;
+    private float maxHeightBelow= -6f;
+    private float minHeightBelow = -9f;
 
     public bool wasHit;
   
@@ -205,10 +205,10 @@ public class blockHandler : MonoBehaviour
                 modiBelow();
                 break;
             case 2:
-                modiBelowAndAbover();
+                modiBelowAndAbove();
                 break;
             case 3:
-                modiBelowAndAbover();
+                modiBelowAndAbove();
                 break;
         }
     }
@@ -219,7 +219,7 @@ public class blockHandler : MonoBehaviour
         initPosition = new Vector3(transform.position.x, -15, transform.position.z);
         startPosition = limitPosition(false);
     }
-    void modiBelowAndAbover()
+    void modiBelowAndAbove()
     {
        
         // On levels 2 and 3, each block has an even chance of hanging from above or standing
@@ -251,11 +251,11 @@ public class blockHandler : MonoBehaviour
     {
         if (isAbove == true)
         {
-            return new Vector3(transform.position.x, Random.Range(minHightAbove, maxHightAbove), transform.position.z);
+            return new Vector3(transform.position.x, Random.Range(minHeightAbove, maxHeightAbove), transform.position.z);
         }
         else
         {
-            return new Vector3(transform.position.x, Random.Range(minHightBelow, maxHightBelow), transform.position.z);
+            return new Vector3(transform.position.x, Random.Range(minHeightBelow, maxHeightBelow), transform.position.z);
         }
 
 
@@ -311,7 +311,7 @@ public class blockHandler : MonoBehaviour
                 // Adding a point means the just-hit block's anchor falls at positionCount - 2 from
                 // now on.
                 blockchain.positionCount = blockchain.positionCount + 1;
-                miniCubeHandler.Oscilate();
+                miniCubeHandler.Oscillate();
 
                 // wasHit stops a second collision from counting again and stops the "detect" zone
                 // from costing a life.

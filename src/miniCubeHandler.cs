@@ -48,14 +48,14 @@ public class miniCubeHandler : MonoBehaviour
         {
             for (int i = 0; i < 8; i++)
             {
-                // The Lerp weight is the time since Oscilate, clamped to 1, so the cubes spread to
+                // The Lerp weight is the time since Oscillate, clamped to 1, so the cubes spread to
                 // seven times their rest offset in one second.
                 transform.GetChild(i).localPosition = Vector3.Lerp(miniCubeAPos[i], miniCubeAPos[i] * 7, Time.time - timeDiff);
             }
         }
     }
 
-    public void Oscilate()
+    public void Oscillate()
     {
         // timeDiff 0 marks the not-yet-triggered state, so later calls do not restart the spread.
         if (timeDiff == 0)

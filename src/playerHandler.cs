@@ -11,7 +11,7 @@ public class playerHandler : MonoBehaviour
 
     private Vector3 velocity = new Vector3(0.0f, 10.0f, 0.0f);
     private Vector3 collideVelocity = new Vector3(-10.0f, 0.0f, 0.0f);
-    private float roatationSpeed = 10.0f;
+    private float rotationSpeed = 10.0f;
     private bool isMoveable;
     private bool wasSwitched;
 
@@ -187,7 +187,7 @@ public class playerHandler : MonoBehaviour
         // inequality test, which is approximate, treats the two as equal.
         while (transform.rotation != finalRotation)
         {
-            transform.rotation = Quaternion.Lerp(transform.rotation, finalRotation, Time.deltaTime * roatationSpeed);
+            transform.rotation = Quaternion.Lerp(transform.rotation, finalRotation, Time.deltaTime * rotationSpeed);
             yield return 0;
         }
         transform.rotation = startingRotation;
