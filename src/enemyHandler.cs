@@ -46,8 +46,8 @@ public class enemyHandler : MonoBehaviour
 
     public void createEnemy()
     {
-        GameObject child = Instantiate(transform.parent.gameObject);
-        child.transform.position = new Vector3(10, Random.Range(-1.0f, 5.0f), 0);
+        GameObject clone = Instantiate(transform.parent.gameObject);
+        clone.transform.position = new Vector3(10, Random.Range(-1.0f, 5.0f), 0);
     }
 
     private void OnTriggerEnter(Collider other)

@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 public class menuButtonClick : MonoBehaviour {
     private Quaternion startingRotation;
     private bool volumeSwitch;
-    private bool awake;
+    private bool turning;
     private bool colorSwitch;
 
     public float timeDiff;
@@ -15,7 +15,7 @@ public class menuButtonClick : MonoBehaviour {
     public GameObject ColorSwitch;
 
     private GameObject text;
-    private TextMesh t;
+    private TextMesh priceTagText;
     private bool setPrice;
 
     private AudioSource sourceOK, sourceFail;
@@ -23,10 +23,10 @@ public class menuButtonClick : MonoBehaviour {
     // Use this for initialization
     void Start()
     {
-        awake = false;
+        turning = false;
         timeDiff = 0f;
         text = null;
-        t = null;
+        priceTagText = null;
 
         if (gameObject.name == "List")
         {
@@ -51,7 +51,7 @@ public class menuButtonClick : MonoBehaviour {
 
         priceTag();
 
-        if (awake == true && gameObject.name == "Sound")
+        if (turning == true && gameObject.name == "Sound")
         {
             Quaternion endRotation;
             if (PlayerPrefs.GetInt("vol") == 1)
@@ -71,11 +71,11 @@ public class menuButtonClick : MonoBehaviour {
             if (diff > 1f)
             {
                 timeDiff = 0f;
-                awake = false;
+                turning = false;
             }
 
         }
-        if(awake == true && gameObject.name == "List")
+        if(turning == true && gameObject.name == "List")
         {
             Quaternion endRotation;
             if(colorSwitch == true )
@@ -92,7 +92,7 @@ public class menuButtonClick : MonoBehaviour {
             if (diff > 1f)
             {
                 timeDiff = 0f;
-                awake = false;
+                turning = false;
             }
 
         }
@@ -131,7 +131,7 @@ public class menuButtonClick : MonoBehaviour {
         }
         // Clicks are ignored while the switch is still turning, so the saved state and the
         // rotation stay in step.
-        if (gameObject.name == "Sound" && awake == false)
+        if (gameObject.name == "Sound" && turning == false)
         {
             if(PlayerPrefs.GetInt("vol") == 1)
             {
@@ -143,9 +143,9 @@ public class menuButtonClick : MonoBehaviour {
             }
             turn();
         }
-        if (gameObject.name == "List" && awake == false)
+        if (gameObject.name == "List" && turning == false)
         {
-            if(colorSwitch == false && awake == false )
+            if(colorSwitch == false && turning == false )
             {
                 ColorSwitch.SetActive(true);
                 // Opening shifts the colour row left by 6; closing adds 6 back, so MenuColor
@@ -273,22 +273,22 @@ public class menuButtonClick : MonoBehaviour {
     private void setPriceTag()
     {
         // addPriceTag guards creation so only one TextMesh is made; if it starts true in the
-        // Inspector, t stays null.
+        // Inspector, priceTagText stays null.
         if (!addPriceTag)
         {
             text = new GameObject();
-            t = text.AddComponent<TextMesh>();
-            t.transform.parent = transform;
-            t.name = "price tag " + gameObject.name;
-            t.text = "20";
-            t.characterSize = 0.1f;
-            t.fontSize = 80;
-            t.anchor = TextAnchor.MiddleCenter;
+            priceTagText = text.AddComponent<TextMesh>();
+            priceTagText.transform.parent = transform;
+            priceTagText.name = "price tag " + gameObject.name;
+            priceTagText.text = "20";
+            priceTagText.characterSize = 0.1f;
+            priceTagText.fontSize = 80;
+            priceTagText.anchor = TextAnchor.MiddleCenter;
             addPriceTag = true;
         }
 
         // The tag's position is reset every frame, 2.5 up and 2 back from this button.
-        t.transform.position = transform.localPosition + Vector3.up * 2.5f + Vector3.back * 2f;
+        priceTagText.transform.position = transform.localPosition + Vector3.up * 2.5f + Vector3.back * 2f;
     }
 
     private void priceTag()
@@ -349,7 +349,7 @@ public class menuButtonClick : MonoBehaviour {
         if (timeDiff == 0f)
         {
             timeDiff = Time.time;
-            awake = true;
+            turning = true;
         }
     }
 

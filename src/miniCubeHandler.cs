@@ -10,14 +10,14 @@ public class miniCubeHandler : MonoBehaviour
     private Vector3 vectorA;
     private Vector3 vectorB;
 
-    private bool awake;
+    private bool spreading;
     public float timeDiff = 0;
 
 
     // Start is called before the first frame update
     void Start()
     {
-        awake = false;
+        spreading = false;
         timeDiff = 0f;
 
         // Expects at least eight children, and the LineRenderer loop below relies on all eight.
@@ -44,7 +44,7 @@ public class miniCubeHandler : MonoBehaviour
         }
 
 
-        if (awake == true)
+        if (spreading == true)
         {
             for (int i = 0; i < 8; i++)
             {
@@ -61,7 +61,7 @@ public class miniCubeHandler : MonoBehaviour
         if (timeDiff == 0)
         {
             timeDiff = Time.time;
-            awake = true;
+            spreading = true;
         }
     }
 }
