@@ -54,6 +54,7 @@ public class blockHandler : MonoBehaviour
     void Start()
     {
         lifeDecrement = false;
+        ElapsedTime = 0;
         startname = gameObject.name;
         isFirstBlock = false;
         createTrigger = false;
@@ -265,7 +266,9 @@ public class blockHandler : MonoBehaviour
     {
         if (transform.position != startPosition)
         {
-            transform.position = Vector3.Lerp(initPosition, startPosition, Time.time);
+            // Each block slides in over its own first second, not the game's.
+            ElapsedTime += Time.deltaTime;
+            transform.position = Vector3.Lerp(initPosition, startPosition, ElapsedTime);
         }
 
     }

@@ -109,8 +109,10 @@ public class JobTests : HostTest
         Play("enter BlockBelow#2 create", "wait 0.1");
         Transform third = Host.Find("BlockBelow#3").transform;
         Near(10f, third.position.x);
+        Assert.True(third.position.y < -9f);
         Play("hit Player BlockBelow#3", "wait 1");
         Near(7f, third.position.x);
+        Assert.InRange(third.position.y, -9f, -6f);
         Play("enter BlockBelow delete");
         Assert.DoesNotContain(first.gameObject, Engine.objects);
     }
@@ -184,7 +186,7 @@ public class JobTests : HostTest
         Assert.NotEqual(y, block.position.y);
         PlayerPrefs.SetInt("level", 2);
         PlayerPrefs.SetInt("blockCount", 21);
-        Play("enter BlockBelow#2 create", "wait 0.1");
+        Play("enter BlockBelow#2 create", "wait 1.1");
         Transform above = Host.Find("BlockAbove").transform;
         Assert.InRange(above.position.y, 6f, 9f);
         Assert.Equal(new Quaternion(0, 0, 1, 0), above.rotation);
