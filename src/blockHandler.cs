@@ -238,7 +238,7 @@ public class blockHandler : MonoBehaviour
         {
             gameObject.name = "BlockBelow";
             initPosition = new Vector3(transform.position.x, -15, transform.position.z);
-            gameObject.transform.rotation = new Quaternion(0, 0, 0, 0);
+            gameObject.transform.rotation = new Quaternion(0, 0, 0, 1);
         }
 
         startPosition = limitPosition(createAbove);
