@@ -81,8 +81,6 @@ public class playerHandler : MonoBehaviour
 
     void OnCollisionEnter(Collision collision)
     {
-        // A game-over hit still runs the bounce branch below, which overwrites the backward
-        // collide velocity with a jump or fall.
         if (collision.gameObject.name.Equals("gameOverCollider") || collision.gameObject.tag == "Enemy")
         {
             collide();
@@ -93,8 +91,7 @@ public class playerHandler : MonoBehaviour
             PlayerPrefs.SetFloat("speedX", 0.0f);
             PlayerPrefs.SetInt("gameOver", 1);
         }
-
-        if (collision.gameObject.name.Contains("BlockBelow"))
+        else if (collision.gameObject.name.Contains("BlockBelow"))
         {
             jump();
             turn(-90);
