@@ -24,10 +24,10 @@ public class tutorialHandler : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        // The fade-out starts again each frame while count stays 5, so several LevelEnde
-        // coroutines can run at once.
+        // Counting past 5 starts the fade-out only once.
         if(count == 5)
         {
+            count++;
             StartCoroutine(LevelEnde());
         }
 	}
