@@ -288,7 +288,7 @@ public class menuButtonClick : MonoBehaviour {
         }
 
         // The tag's position is reset every frame, 2.5 up and 2 back from this button.
-        priceTagText.transform.position = transform.localPosition + Vector3.up * 2.5f + Vector3.back * 2f;
+        priceTagText.transform.position = transform.position + Vector3.up * 2.5f + Vector3.back * 2f;
     }
 
     private void priceTag()
