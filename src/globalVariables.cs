@@ -16,7 +16,7 @@ public class globalVariables : MonoBehaviour
         PlayerPrefs.SetInt("blockCount", 0);
         PlayerPrefs.SetInt("level", 0);
         PlayerPrefs.SetInt("gameOver", 0);
-        material.SetColor("Standard", Color.black);
+        material.SetColor("_Color", Color.black);
     }
 
     // Update is called once per frame
